@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Navigation;
-using mshtml;
 using System.Windows.Controls;
 using System.Windows;
 using System.Runtime.InteropServices;

@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Resources;
-using Evritra.SimpleTapAddOns.JalneVanNS.Resources;
-using Evritra.SimpleTapAddOns.AddOnFramework.Managers;
 
 namespace Evritra.SimpleTapAddOns.JalneVanNS
 {

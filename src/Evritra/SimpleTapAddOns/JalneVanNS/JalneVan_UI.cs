@@ -9,6 +9,7 @@ using System.Windows.Resources;
 using Evritra.TVT.Core.Logging;
 using Evritra.SimpleTapAddOns.JalneVanNS.Model;
 using Evritra.SimpleTapAddOns.JalneVanNS.ViewModel;
+using Evritra.SimpleTapAddOns.JalneVanNS.Helper;
 using System.IO;
 using System.Globalization;
 using System.Threading;

@@ -5,12 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Navigation;
-using mshtml;
 using Evritra.SimpleTapAddOns.JalneVanNS.Model;
 using Evritra.SimpleTapAddOns.JalneVanNS.Helper;
-using Evritra.SimpleTapAddOns.AddOnFramework.Interface;
 using System.Resources;
-using Evritra.SimpleTapAddOns.JalneVanNS.Resources;
 using System.Runtime.InteropServices;
 using Evritra.TVT.Core.Logging;
 
@@ -72,6 +69,16 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             //Used to hide the script error.
             HideScriptErrors(myBrowser, true);
+        }
+
+        /// <summary>
+        /// Shows the network message in place of the browser's navigation-failure page.
+        /// </summary>
+        /// <param name="sender">Object of webbrowser control.</param>
+        /// <param name="e">Navigation event of webbrowser.</param>
+        private void myBrowser_LoadCompleted(object sender, NavigationEventArgs e)
+        {
+            BrowserErrorPage.ReplaceNavigationFailure(myBrowser);
         }
 
         /// <summary>

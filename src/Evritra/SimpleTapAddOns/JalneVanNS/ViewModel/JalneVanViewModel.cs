@@ -136,18 +136,18 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                         // concert and download providers. Elsewhere the worldwide ones are read.
                         if (JalneVan_Impl.IsNorthAmericaRegion == true)
                         {
-                            if (node.SelectSingleNode(JalneVanViewModel.StrNotNA) != null)
+                            if (node.SelectSingleNode(StrNotNA) != null)
                             {
 
-                                strPopup = node.SelectSingleNode(JalneVanViewModel.StrNotNA).InnerText;
+                                strPopup = node.SelectSingleNode(StrNotNA).InnerText;
                             }
                         }
                         else
                         {
 
-                            if (node.SelectSingleNode(JalneVanViewModel.StrNA) != null)
+                            if (node.SelectSingleNode(StrNA) != null)
                             {
-                                strPopup = node.SelectSingleNode(JalneVanViewModel.StrNA).InnerText;
+                                strPopup = node.SelectSingleNode(StrNA).InnerText;
                             }
                         }
 
