@@ -128,10 +128,10 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                 if (ProvidersList.Count == 0)
                 {
 
-                    // strPopup is not reset for each node. A node with no matching child reuses
-                    // the previous node's name and adds that provider again.
                     foreach (XmlNode node in xmlNode)
                     {
+                        // Reset for each node, so a node of the other region adds no provider.
+                        strPopup = string.Empty;
                         // In North America the not-worldwide entries are read, which gives the
                         // concert and download providers. Elsewhere the worldwide ones are read.
                         if (JalneVan_Impl.IsNorthAmericaRegion == true)

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace JalneVan.SimpleTapAddOns.Model
+namespace Evritra.SimpleTapAddOns.JalneVanNS.Model
 {
     /// <summary>
     /// Lets a string bound in XAML set the page a WebBrowser shows.
