@@ -132,9 +132,9 @@ namespace CoverListView
         }
 
         /// <summary>
-        /// Adds a column whose button plays the item of its row.
+        /// Adds a column whose button plays the item of its row; this stand-in does not use the flag.
         /// </summary>
-        public void AddPlayButtonColumnToView(int width, bool visible)
+        public void AddPlayButtonColumnToView(int width, bool flag)
         {
             FrameworkElementFactory button = new FrameworkElementFactory(typeof(Button));
             button.SetValue(ContentProperty, "\u25B6");
@@ -143,7 +143,7 @@ namespace CoverListView
                 m_list.SelectedItem = ((FrameworkElement)sender).DataContext;
                 Raise(ItemLaunched);
             }));
-            m_gridView.Columns.Add(new GridViewColumn { Width = visible ? width : 0, CellTemplate = new DataTemplate { VisualTree = button } });
+            m_gridView.Columns.Add(new GridViewColumn { Width = width, CellTemplate = new DataTemplate { VisualTree = button } });
         }
 
         /// <summary>

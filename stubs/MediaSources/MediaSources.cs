@@ -47,7 +47,7 @@ namespace MediaSources
 
         void RemoveAllColumns();
 
-        void AddPlayButtonColumnToView(int width, bool visible);
+        void AddPlayButtonColumnToView(int width, bool flag);
 
         void AddColumnToView(string name, int width);
 
