@@ -4,6 +4,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -154,11 +155,22 @@ namespace CoverListView
             m_gridView.Columns.Add(new GridViewColumn { Header = name, Width = width, DisplayMemberBinding = new Binding(name) });
         }
 
+        /// <summary>
+        /// Adds the item, or puts it in place of the row that holds the same file.
+        /// </summary>
         public void AddItemToView(MediaData data)
         {
             if (data != null)
             {
-                m_items.Add(data);
+                MediaData row = m_items.FirstOrDefault(item => string.Equals(item.File, data.File, StringComparison.OrdinalIgnoreCase));
+                if (row == null)
+                {
+                    m_items.Add(data);
+                }
+                else
+                {
+                    m_items[m_items.IndexOf(row)] = data;
+                }
             }
         }
 

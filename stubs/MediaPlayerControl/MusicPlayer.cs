@@ -36,7 +36,10 @@ namespace MediaPlayerControl
             StackPanel bar = new StackPanel { Orientation = Orientation.Horizontal };
             bar.Children.Add(m_playButton);
             bar.Children.Add(m_label);
-            bar.Children.Add(m_mediaElement);
+            // The element sits in a canvas, so the size that the tile gives it takes no room in the bar.
+            Canvas holder = new Canvas();
+            holder.Children.Add(m_mediaElement);
+            bar.Children.Add(holder);
             Content = bar;
         }
 
