@@ -1,7 +1,8 @@
 // Stand-in for the SimpleTap launcher, which can't be had here: a window that does the launcher's
 // part for the JalneVan tile and no more. It initializes the tile with the string table of its
-// App.config, shows the tile's UI, tells it when the window is shown or hidden, and hides and
-// uninitializes it when the window closes.
+// App.config, shows the tile's UI, closes it when the window is hidden and shows a new one when
+// the window is shown again, telling the tile of each, and hides and uninitializes it when the
+// window closes.
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
@@ -17,6 +18,7 @@ namespace SimpleTapHost
     public class HostWindow : Window, IAddOnHost
     {
         private readonly JalneVan_Impl m_tile = new JalneVan_Impl();
+        private Rect m_area;
         private bool m_shown;
 
         public event EventHandler MainWindowShown;
@@ -52,8 +54,8 @@ namespace SimpleTapHost
                 CloseTile();
                 m_tile.Uninitialize();
             };
-            Rect area = new Rect(0, 0, Width, Height);
-            Content = m_tile.ShowUI(area, area);
+            m_area = new Rect(0, 0, Width, Height);
+            Content = m_tile.ShowUI(m_area, m_area);
         }
 
         /// <summary>
@@ -69,8 +71,8 @@ namespace SimpleTapHost
         }
 
         /// <summary>
-        /// Raises MainWindowShown when the window comes into view, and MainWindowHidden when it is
-        /// minimised or hidden.
+        /// When the window is minimised or hidden, closes the tile and raises MainWindowHidden; when
+        /// it comes back into view, shows a new UI of the tile and raises MainWindowShown.
         /// </summary>
         private void UpdateShown()
         {
@@ -78,6 +80,14 @@ namespace SimpleTapHost
             if (shown != m_shown)
             {
                 m_shown = shown;
+                if (!shown)
+                {
+                    CloseTile();
+                }
+                else if (Content == null)
+                {
+                    Content = m_tile.ShowUI(m_area, m_area);
+                }
                 EventHandler handler = shown ? MainWindowShown : MainWindowHidden;
                 if (handler != null)
                 {

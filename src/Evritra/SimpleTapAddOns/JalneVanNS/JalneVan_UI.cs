@@ -1002,6 +1002,8 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                 {
                     SourceWorking(this, m_complete);
                 }
+                // The source is active by default: the library is listed once the scan ends.
+                SetSourceActive(true);
             }
             catch (Exception ex)
             {
