@@ -238,10 +238,11 @@ namespace WMPLib
                         string name = "WMP" + picture.Data.Checksum.ToString("X8", CultureInfo.InvariantCulture)
                             + (picture.MimeType == "image/png" ? ".png" : ".jpg");
                         string cache = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache);
+                        string copy = Path.Combine(cache, name);
                         Directory.CreateDirectory(cache);
-                        if (!File.Exists(Path.Combine(cache, name)))
+                        if (!File.Exists(copy))
                         {
-                            File.WriteAllBytes(Path.Combine(cache, name), picture.Data.Data);
+                            File.WriteAllBytes(copy, picture.Data.Data);
                         }
                         attributes[StrPicture] = "http://localhost/" + name;
                     }
