@@ -48,7 +48,7 @@ namespace Microsoft.WindowsAPICodePack.Shell
     /// <summary>
     /// The folders of a loaded library.
     /// </summary>
-    public class ShellLibrary : IEnumerable<ShellFileSystemFolder>
+    public class ShellLibrary : IEnumerable<ShellFileSystemFolder>, IDisposable
     {
         private readonly List<ShellFileSystemFolder> m_folders;
 
@@ -68,6 +68,13 @@ namespace Microsoft.WindowsAPICodePack.Shell
         public static void ShowManageLibraryUI(KnownFolder library, IntPtr owner, string title, string instruction, bool allowAllLocations)
         {
             MessageBox.Show(instruction + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, library.Paths), title);
+        }
+
+        /// <summary>
+        /// Releases the library; the stand-in holds nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         public IEnumerator<ShellFileSystemFolder> GetEnumerator()

@@ -114,11 +114,11 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             {
                 if (m_host != null)
                 {
-                    // The playlist is removed before the handlers are detached. An exception here
-                    // skips the detaching, because both sit in the same try block.
-                    RemoveLastPlayedPlaylist();
+                    // The handlers are detached before the playlist is removed, so an exception
+                    // there cannot leave them attached.
                     m_host.MainWindowShown -= OnMainWindowShown;
                     m_host.MainWindowHidden -= OnMainWindowHidden;
+                    RemoveLastPlayedPlaylist();
                 }
             }
             catch (Exception exp)
@@ -158,7 +158,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                         }
                     }
                 }
-                catch (FileNotFoundException exceptionString)
+                catch (Exception exceptionString)
                 {
                     CLog.writeException(exceptionString.Message, exceptionString.TargetSite.ToString(), exceptionString);
                 }
@@ -292,10 +292,12 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             try
             {
                 RemoveLastPlayedPlaylist();
-                // Must run before DisposeList, which nulls m_JalneVan. When the field is already
-                // null, this throws, the exception is logged, and the player process is left
-                // running.
-                m_JalneVan.Dispose();
+                // Must run before DisposeList, which nulls m_JalneVan. The field is already null
+                // when the host hid the main window or the tile asked to close before this call.
+                if (m_JalneVan != null)
+                {
+                    m_JalneVan.Dispose();
+                }
                 DisposeList();
                 IsClosed = true;
                 Process[] processes = Process.GetProcesses();

@@ -386,6 +386,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         private int m_queryFilesIndex;
         private BackgroundWorker m_workerGUI = null;
         private ShellLibrary m_shellLibraries = null;
+        private List<FileSystemWatcher> m_fileWatchers = new List<FileSystemWatcher>();
         private BackgroundWorker m_worker = null;
         private bool m_sourceActive = false;
         private WMPLib.WindowsMediaPlayer m_mediaplayerclass = null;
@@ -520,39 +521,45 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     // ignore the media player interop assembly
                     if (fi.Name != StrInteropdll)
                     {
-                        //try to load the assembly
-                        Assembly a = Assembly.LoadFrom(fi.FullName);
-                        // GetTypes throws if a DLL cannot be loaded. That exception ends the whole
-                        // Loaded method at this point, so the localized text further down is never
-                        // applied.
-                        Type[] ts = a.GetTypes();
-                        //scan to find the source type
-                        for (int i = 0; i < ts.Length; i++)
+                        try
                         {
-                            // The type is found by its simple name alone. In each assembly, the
-                            // first type called Source is the one used.
-                            if (ts[i].Name.Equals(StrSource))
+                            //try to load the assembly
+                            Assembly a = Assembly.LoadFrom(fi.FullName);
+                            // LoadFrom or GetTypes throws if a DLL cannot be loaded. That exception
+                            // is logged and the scan goes on with the next DLL.
+                            Type[] ts = a.GetTypes();
+                            //scan to find the source type
+                            for (int i = 0; i < ts.Length; i++)
                             {
-                                //create an instance of the source class.
-                                m_obj = Activator.CreateInstance(ts[i]) as IMediaSource;
-                                // Handlers are attached and the list view is initialized every
-                                // time a Source type is found, even when it does not implement
-                                // IMediaSource. If several assemblies contain one, this runs once
-                                // per assembly, which starts another player and another startup
-                                // worker each time.
-                                this.SourceActive += new EventHandler(MainWindow_SourceActive);
-                                this.SourceWorking += new EventHandler<SourceWorkingEventArgs>(MainWindow_SourceWorking);
-                                this.InitializeCoverListView(this.CoverListView);
-
-                                if (m_obj == null)
+                                // The type is found by its simple name alone. In each assembly, the
+                                // first type called Source is the one used.
+                                if (ts[i].Name.Equals(StrSource))
                                 {
+                                    //create an instance of the source class.
+                                    m_obj = Activator.CreateInstance(ts[i]) as IMediaSource;
+                                    // Handlers are attached and the list view is initialized
+                                    // every time a Source type is found, even when it does not
+                                    // implement IMediaSource. If several assemblies contain one,
+                                    // this runs once per assembly, which starts another player and
+                                    // another startup worker each time.
+                                    this.SourceActive += new EventHandler(MainWindow_SourceActive);
+                                    this.SourceWorking += new EventHandler<SourceWorkingEventArgs>(MainWindow_SourceWorking);
+                                    this.InitializeCoverListView(this.CoverListView);
+
+                                    if (m_obj == null)
+                                    {
+                                        break;
+                                    }
+                                    // m_last_selected keeps the most recently loaded source. Later
+                                    // assemblies overwrite it.
+                                    m_last_selected = m_obj;
                                     break;
                                 }
-                                // m_last_selected keeps the most recently loaded source. Later
-                                // assemblies overwrite it.
-                                m_last_selected = m_obj;
-                                break;
                             }
+                        }
+                        catch (Exception ex)
+                        {
+                            CLog.writeException(ex.Message, ex.TargetSite.ToString(), ex);
                         }
                     }
                 }
@@ -595,8 +602,9 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     m_mediaCollection = m_mediaplayerclass.mediaCollection as WMPLib.IWMPMediaCollection2;
                 }
                 // This table caches MediaData or player media objects, keyed by file path or
-                // source URL. Both workers read it and both write to it.
-                m_mediaDataObjects = new Hashtable();
+                // source URL. Both workers and the watcher threads read it and write to it, so it
+                // is synchronized.
+                m_mediaDataObjects = Hashtable.Synchronized(new Hashtable());
 
                 // The search box starts out showing the localized placeholder. The search handlers
                 // treat that same text as if the box were empty.
@@ -653,8 +661,17 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             try
             {
-                // The workers are only released here and are not cancelled. Any run already in
-                // progress continues.
+                // The watchers and the shell library are disposed. The workers are only released
+                // here and are not cancelled. Any run already in progress continues.
+                foreach (FileSystemWatcher fileWatcher in m_fileWatchers)
+                {
+                    fileWatcher.Dispose();
+                }
+                m_fileWatchers.Clear();
+                if (m_shellLibraries != null)
+                {
+                    m_shellLibraries.Dispose();
+                }
                 if (m_worker != null)
                 {
                     m_worker = null;
@@ -695,7 +712,9 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                         m_cf.AddColumnToView(StrAlbum, AlbumWidth);
                         m_cf.AddColumnToView(StrGenre, GenreWidth);
                     }
-                    if (m_workerGUI != null)
+                    // While the startup worker scans, the GUI worker waits: both use the query
+                    // fields, and worker_Completed activates the source again when the scan ends.
+                    if (m_workerGUI != null && (m_worker == null || !m_worker.IsBusy))
                     {
                         // If the GUI worker is still running, it is cancelled rather than started
                         // again. workerGUI_Completed sees the cancellation and restarts it with
@@ -879,16 +898,16 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                         // monitor folder content changes
                         FileSystemWatcher fileWatcher = new FileSystemWatcher(mediaShell.Path, StrMp3);
                         fileWatcher.IncludeSubdirectories = true;
-                        // Only attribute and last-write changes are reported. A name-only change
-                        // does not pass this filter, so the Created and Renamed handlers may
-                        // rarely fire. The touch in RenameAudioPlaylist does pass it.
-                        fileWatcher.NotifyFilter = NotifyFilters.Attributes | NotifyFilters.LastWrite;
+                        // Name, attribute and last-write changes are reported, so created and
+                        // renamed files pass too, as does the touch in RenameAudioPlaylist.
+                        fileWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.Attributes | NotifyFilters.LastWrite;
                         fileWatcher.Created += new FileSystemEventHandler(watcher_FileChanged);
                         fileWatcher.Renamed += new RenamedEventHandler(watcher_FileChanged);
                         fileWatcher.Changed += new FileSystemEventHandler(watcher_FileChanged);
-                        // The watchers are not stored anywhere. Their events are raised on
+                        // The watchers are kept until Dispose. Their events are raised on
                         // thread-pool threads, not on the UI thread.
                         fileWatcher.EnableRaisingEvents = true;
+                        m_fileWatchers.Add(fileWatcher);
                     }
                 }
 
@@ -1061,43 +1080,45 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     return;
                 }
 
-                // This table is shared by every watcher thread. Each event records its path and
-                // then handles only the first key in the table, which need not be the path just
-                // recorded.
-                m_watcherFiles[e.FullPath] = DateTime.Now;
-
-                if (m_watcherFiles.Count > 0)
+                // This table is shared by every watcher thread. It is locked while an event records
+                // its path and handles the first key, which is then the path just recorded.
+                lock (m_watcherFiles)
                 {
-                    string key = null;
-                    ArrayList keys = new ArrayList(m_watcherFiles.Keys);
-                    key = keys[0] as string;
+                    m_watcherFiles[e.FullPath] = DateTime.Now;
 
-                    if (key != null)
+                    if (m_watcherFiles.Count > 0)
                     {
+                        string key = null;
+                        ArrayList keys = new ArrayList(m_watcherFiles.Keys);
+                        key = keys[0] as string;
 
-                        string id = null;
-
-                        FileInfo fileInfo = new FileInfo(key);
-                        if (fileInfo != null)
+                        if (key != null)
                         {
-                            MediaAddedEventArgs mediaAdded = new MediaAddedEventArgs();
-                            mediaAdded.FileName = key;
-                            // The watcher adds media from a background thread. AddMedia then posts
-                            // the item to the UI through the dispatcher.
-                            AddMedia(mediaAdded, false);
-                        }
 
-                        m_watcherFiles[key] = null;
-                        id = key;
+                            string id = null;
 
-                        if (id != null)
-                        {
-                            // The entry is removed once it has been handled, so the table only
-                            // holds paths that are still waiting.
-                            m_watcherFiles.Remove(id);
+                            FileInfo fileInfo = new FileInfo(key);
+                            if (fileInfo != null)
+                            {
+                                MediaAddedEventArgs mediaAdded = new MediaAddedEventArgs();
+                                mediaAdded.FileName = key;
+                                // The watcher adds media from a background thread. AddMedia then
+                                // posts the item to the UI through the dispatcher.
+                                AddMedia(mediaAdded, false);
+                            }
+
+                            m_watcherFiles[key] = null;
+                            id = key;
+
+                            if (id != null)
+                            {
+                                // The entry is removed once it has been handled, so the table only
+                                // holds paths that are still waiting.
+                                m_watcherFiles.Remove(id);
+                            }
                         }
+                        keys = null;
                     }
-                    keys = null;
                 }
             }
             catch (Exception ex)
@@ -1471,7 +1492,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                             m_queryCurrentPlaylist = m_queryPlaylists.Item(m_queryPlaylistIndex++);
                             for (int idx = 0; !bFound && idx < m_queryCurrentPlaylist.count; idx++)
                             {
-                                if (m_queryCurrentPlaylist[idx].getItemInfo(StrMedaiType).ToUpper(CultureInfo.InvariantCulture).Contains(StrAudio.ToUpper()))
+                                if (m_queryCurrentPlaylist[idx].getItemInfo(StrMedaiType).ToUpper(CultureInfo.InvariantCulture).Contains(StrAudio.ToUpper(CultureInfo.InvariantCulture)))
                                 {
                                     bFound = true;
                                     lRet = true;

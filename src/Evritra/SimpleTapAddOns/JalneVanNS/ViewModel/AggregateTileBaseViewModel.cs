@@ -409,7 +409,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
             set
             {
                 m_UriSource = value;
-                OnPropertyChanged("URISource");
+                OnPropertyChanged("UriSource");
             }
         }
 

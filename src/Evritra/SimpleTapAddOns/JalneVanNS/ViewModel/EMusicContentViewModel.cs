@@ -65,19 +65,19 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         {
             get
             {
-                // The URL is looked up under "EMusicUrl" on every read, so a change in the tile
-                // data shows on the next read.
-                string url = m_CultureInformation.RetrieveCultureInfo(EMusicContentViewModel.EMusicUrl);
-                // An empty or relative string, such as the one returned for a missing key, makes
-                // the Uri constructor throw out of this getter.
-                m_NavigateUri = new Uri(url);
+                // The URL is looked up under "EMusicUrl" only while none has been set.
+                if (m_NavigateUri == null)
+                {
+                    string url = m_CultureInformation.RetrieveCultureInfo(EMusicContentViewModel.EMusicUrl);
+                    // An empty or relative string, such as the one returned for a missing key,
+                    // makes the Uri constructor throw out of this getter.
+                    m_NavigateUri = new Uri(url);
+                }
                 return m_NavigateUri;
             }
 
             set
             {
-                // The next get replaces this value with the configured URL, so bindings notified
-                // here read that URL.
                 m_NavigateUri = value;
                 OnPropertyChanged("NavigateUri");
             }

@@ -56,11 +56,14 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         {
             get
             {
-                // The address is read again and parsed on every get, so a value set through the
-                // setter is never returned. An invalid or empty value makes the Uri constructor
-                // throw.
-                string strNavigateUrl = m_CultureInformation.RetrieveCultureInfo(LiveNationContentViewModel.LiveNationUrl);
-                m_NavigateUri = new Uri(strNavigateUrl);
+                // The address is read and parsed only while none has been set, so a value set
+                // through the setter is returned. An invalid or empty value makes the Uri
+                // constructor throw.
+                if (m_NavigateUri == null)
+                {
+                    string strNavigateUrl = m_CultureInformation.RetrieveCultureInfo(LiveNationContentViewModel.LiveNationUrl);
+                    m_NavigateUri = new Uri(strNavigateUrl);
+                }
                 return m_NavigateUri;
             }
             set

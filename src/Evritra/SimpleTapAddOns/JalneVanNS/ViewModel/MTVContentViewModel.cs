@@ -83,10 +83,13 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         {
             get
             {
-                // The address is read again on every get, so a value set through the setter is
-                // never returned. An invalid or empty value makes the Uri constructor throw.
-                string strNaviagateUrl = m_CultureInformation.RetrieveCultureInfo(MTVContentViewModel.MTVUrl);
-                m_NavigateUri = new Uri(strNaviagateUrl);
+                // The address is read only while none has been set, so a value set through the
+                // setter is returned. An invalid or empty value makes the Uri constructor throw.
+                if (m_NavigateUri == null)
+                {
+                    string strNaviagateUrl = m_CultureInformation.RetrieveCultureInfo(MTVContentViewModel.MTVUrl);
+                    m_NavigateUri = new Uri(strNaviagateUrl);
+                }
                 return m_NavigateUri;
 
             }
