@@ -65,6 +65,7 @@ namespace JalneVan.SimpleTapAddOns
         SourceWorkingEventArgs complete = new SourceWorkingEventArgs() { IsBusy = false };
 
         Hashtable watcherFiles = new Hashtable();
+        List<FileSystemWatcher> fileWatchers = new List<FileSystemWatcher>();
 
         #endregion
         #region IMediaSource Events
@@ -176,12 +177,19 @@ namespace JalneVan.SimpleTapAddOns
                     // The WMP interop assembly is skipped when probing for a Source type.
                     if (f.Name == "Interop.WMPLib.dll") continue;
 
-                    Assembly library = Assembly.LoadFrom(f.FullName);
-
-                    // GetTypes can throw for an assembly that fails to load its types. The outer
-                    // catch then ends the whole scan, and the tooltip and label setup below is
-                    // skipped as well.
-                    Type[] cs = library.GetTypes();
+                    // LoadFrom throws for a native DLL, and GetTypes for an assembly that fails to
+                    // load its types. Such a DLL is logged and skipped, and the scan goes on.
+                    Type[] cs;
+                    try
+                    {
+                        Assembly library = Assembly.LoadFrom(f.FullName);
+                        cs = library.GetTypes();
+                    }
+                    catch (Exception ex)
+                    {
+                        CLog.writeException(ex.Message, "JalneVan_Loaded", ex, 0, null, null);
+                        continue;
+                    }
                     for (int j = 0; j < cs.Length; j++)
                     {
 
@@ -267,7 +275,8 @@ namespace JalneVan.SimpleTapAddOns
                     mediaCollection = mediaplayerclass.mediaCollection as IWMPMediaCollection2;
                 }
 
-                mediaDataObjects = new Hashtable();
+                // Both workers and the watcher threads write this table, so it is synchronized.
+                mediaDataObjects = Hashtable.Synchronized(new Hashtable());
 
                 searchBox.Text = objCultureInformation.RetrieveCultureInfo("RoundedLabel");
                 txtHeadingPanel.Text= objCultureInformation.RetrieveCultureInfo("PropHeading");                        
@@ -310,6 +319,12 @@ namespace JalneVan.SimpleTapAddOns
         {
             try
             {
+                foreach (FileSystemWatcher watcher in fileWatchers)
+                {
+                    watcher.Dispose();
+                }
+                fileWatchers.Clear();
+
                 if (worker != null)
                 {
                     worker = null;
@@ -364,6 +379,7 @@ namespace JalneVan.SimpleTapAddOns
                     {
                         if (workerGUI.IsBusy)
                         {
+                            restartWorkerGUI = true;
                             workerGUI.CancelAsync();
                         }
                         else
@@ -536,15 +552,17 @@ namespace JalneVan.SimpleTapAddOns
                     if (System.IO.Directory.Exists(folder.Path))
                     {
                         // One watcher per Music library folder, covering subdirectories, and only
-                        // for files matching *.mp3. Changes to attributes or last-write time also
-                        // lead to AddMedia.
+                        // for files matching *.mp3. Created and renamed files, and changes to
+                        // attributes or last-write time, lead to AddMedia. It is kept until
+                        // Dispose.
                         FileSystemWatcher watcher = new FileSystemWatcher(folder.Path, "*.mp3");
                         watcher.IncludeSubdirectories = true;
-                        watcher.NotifyFilter = NotifyFilters.Attributes | NotifyFilters.LastWrite;
+                        watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.Attributes | NotifyFilters.LastWrite;
                         watcher.Created += new FileSystemEventHandler(watcher_FileChanged);
                         watcher.Renamed += new RenamedEventHandler(watcher_FileChanged);
                         watcher.Changed += new FileSystemEventHandler(watcher_FileChanged);
                         watcher.EnableRaisingEvents = true;
+                        fileWatchers.Add(watcher);
                     }
                 }
 
@@ -582,8 +600,12 @@ namespace JalneVan.SimpleTapAddOns
                 }
             }
 
-            // Load All Media into the List View in a Background thread.
-            QueryMediaPlayerForAudioFiles();
+            // Load All Media into the List View in a Background thread. The lock keeps this reset
+            // out of a listing that the GUI worker is running.
+            lock (queryFilesLock)
+            {
+                QueryMediaPlayerForAudioFiles();
+            }
 
             try
             {
@@ -596,7 +618,7 @@ namespace JalneVan.SimpleTapAddOns
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                CLog.writeException(ex.Message, "Worker Do Work", ex, 0, null, null);
             }
         }
 
@@ -660,40 +682,43 @@ namespace JalneVan.SimpleTapAddOns
             // Deletions are ignored, so removed files stay in the player library and in the view.
             if (e.ChangeType != System.IO.WatcherChangeTypes.Deleted)
             {
-                // Each event records its path, and then one queued path is processed and removed.
-                // Hashtable key order is not insertion order, so the path handled may not be the
-                // one that raised this event.
-                watcherFiles[e.FullPath] = DateTime.Now;
-                // If there is no file processing request already.
-                if (watcherFiles.Count > 0)
+                // The table is locked while each event records its path and handles one queued
+                // path, so the watcher threads don't write it at the same time, and the path
+                // handled is the one that raised this event.
+                lock (watcherFiles)
                 {
-                    string path = null;
-
-                    ArrayList watcherKeys = new ArrayList(watcherFiles.Keys);
-                    path = watcherKeys[0] as string;
-
-                    if (path != null)
+                    watcherFiles[e.FullPath] = DateTime.Now;
+                    // If there is no file processing request already.
+                    if (watcherFiles.Count > 0)
                     {
-                        string filesToRemove = null;
+                        string path = null;
 
-                        FileInfo file = new FileInfo(path);
-                        if (file != null)
+                        ArrayList watcherKeys = new ArrayList(watcherFiles.Keys);
+                        path = watcherKeys[0] as string;
+
+                        if (path != null)
                         {
-                            MediaAddedEventArgs eAdded = new MediaAddedEventArgs();
-                            eAdded.FileName = path;
-                            AddMedia(eAdded, false);
+                            string filesToRemove = null;
+
+                            FileInfo file = new FileInfo(path);
+                            if (file != null)
+                            {
+                                MediaAddedEventArgs eAdded = new MediaAddedEventArgs();
+                                eAdded.FileName = path;
+                                AddMedia(eAdded, false);
+                            }
+
+                            // Remove path altogether from queue.
+                            watcherFiles[path] = null;
+                            filesToRemove = path;
+                            if (filesToRemove != null)
+                            {
+                                watcherFiles.Remove(filesToRemove);
+                            }
                         }
 
-                        // Remove path altogether from queue.
-                        watcherFiles[path] = null;
-                        filesToRemove = path;
-                        if (filesToRemove != null)
-                        {
-                            watcherFiles.Remove(filesToRemove);
-                        }
+                        watcherKeys = null;
                     }
-
-                    watcherKeys = null;
                 }
             }
         }
@@ -746,6 +771,9 @@ namespace JalneVan.SimpleTapAddOns
         }
 
         bool launchPlaylist;
+        bool restartWorkerGUI;
+        object queryFilesLock = new object();
+        object albumPictureLock = new object();
 
         private bool sourceActiveRequest = false;
         bool editTextBlock;
@@ -757,47 +785,52 @@ namespace JalneVan.SimpleTapAddOns
             {
                 PlaylistData playList = (PlaylistData)e.Argument;
 
-                if (playList != null)
+                // The query and the listing hold the lock, so the startup worker can't reset the
+                // list or its index in between.
+                lock (queryFilesLock)
                 {
-                    QueryMediaPlayerForAudioFiles(playList.Data);
-                }
-                else
-                {
-
-                    QueryMediaPlayerForAudioFiles();
-                }
-
-                MediaData mediaData;
-
-                // e.Cancel doubles as the loop's stop flag. It is set below when cancellation is
-                // pending, so the item that was just loaded is not reported.
-                while ((sourceActive && LoadNextAudioFile() && !e.Cancel))
-                {
-                    mediaData = null;
-
-                    if (CurrentAudioFileSource != string.Empty)
+                    if (playList != null)
                     {
-                        // A cached MediaData is reused. An IWMPMedia or null entry fails the "as"
-                        // cast, and a new MediaData is built, which also replaces that cache
-                        // entry.
-                        mediaData = mediaDataObjects[CurrentAudioFileSource] as MediaData;
+                        QueryMediaPlayerForAudioFiles(playList.Data);
+                    }
+                    else
+                    {
+
+                        QueryMediaPlayerForAudioFiles();
                     }
 
-                    if (mediaData == null)
+                    MediaData mediaData;
+
+                    // e.Cancel doubles as the loop's stop flag. It is set below when cancellation
+                    // is pending, so the item that was just loaded is not reported.
+                    while ((sourceActive && LoadNextAudioFile() && !e.Cancel))
                     {
-                        mediaData = NewMediaDataObject(CurrentAudioFileSource, GetCurrentAudioFileInfo("Title"), GetCurrentAudioFileInfo("Artist"), GetCurrentAudioFileInfo("Album"), GetCurrentAudioFileInfo("Genre"), CurrentAudioFileImage, CurrentAudioFileObject, GetCurrentAudioFileInfo("OriginalIndex"));
-                    }
-                    if (workerGUI != null)
-                    {
-                        if (workerGUI.CancellationPending)
+                        mediaData = null;
+
+                        if (CurrentAudioFileSource != string.Empty)
                         {
-                            e.Cancel = true;
+                            // A cached MediaData is reused. An IWMPMedia or null entry fails the
+                            // "as" cast, and a new MediaData is built, which also replaces that
+                            // cache entry.
+                            mediaData = mediaDataObjects[CurrentAudioFileSource] as MediaData;
                         }
-                        else
+
+                        if (mediaData == null)
                         {
-                            // Progress code 0 carries one MediaData. Code 100 after the loop only
-                            // marks the end, and workerGUI_ProgressChanged ignores it.
-                            workerGUI.ReportProgress(0, mediaData);
+                            mediaData = NewMediaDataObject(CurrentAudioFileSource, GetCurrentAudioFileInfo("Title"), GetCurrentAudioFileInfo("Artist"), GetCurrentAudioFileInfo("Album"), GetCurrentAudioFileInfo("Genre"), CurrentAudioFileImage, CurrentAudioFileObject, GetCurrentAudioFileInfo("OriginalIndex"));
+                        }
+                        if (workerGUI != null)
+                        {
+                            if (workerGUI.CancellationPending)
+                            {
+                                e.Cancel = true;
+                            }
+                            else
+                            {
+                                // Progress code 0 carries one MediaData. Code 100 after the loop
+                                // only marks the end, and workerGUI_ProgressChanged ignores it.
+                                workerGUI.ReportProgress(0, mediaData);
+                            }
                         }
                     }
                 }
@@ -815,8 +848,8 @@ namespace JalneVan.SimpleTapAddOns
 
         void workerGUI_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-
-            if (sourceActive && e.ProgressPercentage == 0)
+            // Items of a run that a new selection replaces are dropped, since the view was cleared.
+            if (sourceActive && e.ProgressPercentage == 0 && !restartWorkerGUI)
             {
                 cf.AddItemToView(e.UserState as MediaData);
             }
@@ -829,18 +862,19 @@ namespace JalneVan.SimpleTapAddOns
                 SourceWorking(this, complete);
             }
 
-            // A cancelled run is restarted straight away. SetSourceActive relies on this: it
-            // cancels a busy worker, and the restart picks up the playlist selected at that
-            // moment.
-            if (e.Cancelled)
+            // A run that SetSourceActive cancelled is restarted straight away, even when it ended
+            // before seeing the cancel, and the restart picks up the playlist selected at that
+            // moment. A run that Uninitialize cancelled stays stopped.
+            if (restartWorkerGUI)
             {
+                restartWorkerGUI = false;
                 startBackgroundWorkerGUI();
             }
             else if (e.Error != null)
             {
                 CLog.writeException(e.Error.Message, "workerGUI_Completed", e.Error, 0, null, null);
             }
-            else if (launchPlaylist)
+            else if (launchPlaylist && !e.Cancelled)
             {
                 launchPlaylist = false;
                 // Index 0 is the first item the worker added for the selected playlist.
@@ -934,7 +968,7 @@ namespace JalneVan.SimpleTapAddOns
                 // this can happen because media may always be switching paths.
                 do
                 {
-                    queryCurrentFile = queryFiles[queryFilesIndex++];
+                    queryCurrentFile = queryFilesIndex < queryFiles.count ? queryFiles[queryFilesIndex++] : null;
 
                 }
                 while (queryCurrentFile != null && !File.Exists(CurrentAudioFileSource));
@@ -1083,14 +1117,21 @@ namespace JalneVan.SimpleTapAddOns
             string[] songSources = GetAudioPlaylistSourceUrls(playlist.name);
             playlist.name = newName;
 
-            // Touch each file of the playlist so the player picks up the change.
-            foreach (string source in songSources)
+            // Touch each file of the playlist so the player picks up the change. A file that
+            // can't be written is logged, and the rename stands.
+            try
             {
-                TextWriter twSalvation = new StreamWriter(source, true);
-
-                twSalvation.WriteLine("");
-                twSalvation.Close();
-
+                foreach (string source in songSources)
+                {
+                    using (TextWriter twSalvation = new StreamWriter(source, true))
+                    {
+                        twSalvation.WriteLine("");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CLog.writeException(ex.Message, "RenameAudioPlaylist", ex, 0, null, null);
             }
             return playlist.name;
         }
@@ -1179,54 +1220,60 @@ namespace JalneVan.SimpleTapAddOns
         /// <returns></returns>
         private string SaveAlbumPicture(IWMPMedia media)
         {
-            // The cache key is the release year followed by the album name, for example "1999" +
-            // "Blue" gives "1999Blue". Consecutive tracks of the same album reuse the last result
-            // without searching for art again, and that includes a null result.
-            string albumHash = media.getItemInfo("ReleaseDateYear") + media.getItemInfo("Album");
-            if (currentAlbumHash == albumHash)
+            // The cache fields are shared by the workers and the watcher threads, so one thread at
+            // a time reads and sets them.
+            lock (albumPictureLock)
             {
-                return currentAlbumImage;
-            }
+                // The cache key is the release year followed by the album name, for example "1999"
+                // + "Blue" gives "1999Blue". Consecutive tracks of the same album reuse the last
+                // result without searching for art again, and that includes a null result.
+                string albumHash = media.getItemInfo("ReleaseDateYear") + media.getItemInfo("Album");
+                if (currentAlbumHash == albumHash)
+                {
+                    return currentAlbumImage;
+                }
 
-            currentAlbumHash = albumHash;
-            currentAlbumImage = null;
+                currentAlbumHash = albumHash;
+                currentAlbumImage = null;
          
-            FileInfo file = FindPicture((IWMPMedia3)media);
+                FileInfo file = FindPicture((IWMPMedia3)media);
 
-            if (file != null)
-            {
-                // Get Valid File Name
-                string newPath = currentAlbumHash + file.Extension;
-
-                // Characters that are invalid in file names become '_', so "AC/DC" with a ".jpg"
-                // picture is stored as "AC_DC.jpg" (with the year in front when there is one).
-                foreach (char c in new char[] { ':', '\\', '/', '*', '?', '"', '<', '>', '|' })
+                if (file != null)
                 {
-                    newPath = newPath.Replace(c, '_');
+                    // Get Valid File Name
+                    string newPath = currentAlbumHash + file.Extension;
+
+                    // Characters that are invalid in file names become '_', so "AC/DC" with a
+                    // ".jpg" picture is stored as "AC_DC.jpg" (with the year in front when there is
+                    // one).
+                    foreach (char c in new char[] { ':', '\\', '/', '*', '?', '"', '<', '>', '|' })
+                    {
+                        newPath = newPath.Replace(c, '_');
+                    }
+
+                    string jalneVanPath =
+                         Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
+                        "\\Evritra\\SimpleTap\\JalneVan";
+
+                    if (!Directory.Exists(jalneVanPath))
+                    {
+                        Directory.CreateDirectory(jalneVanPath);
+                    }
+
+                    string filePath = System.IO.Path.Combine(jalneVanPath, newPath);
+                    // An existing copy is kept. Two albums whose keys give the same file name share
+                    // one image.
+                    if (!File.Exists(filePath))
+                    {
+                        File.Copy(file.FullName, filePath);
+                    }
+
+                    currentAlbumImage = filePath;
+                    return filePath;
                 }
-
-                string jalneVanPath =
-                     Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-                    "\\Evritra\\SimpleTap\\JalneVan";
-
-                if (!Directory.Exists(jalneVanPath))
-                {
-                    Directory.CreateDirectory(jalneVanPath);
-                }
-
-                string filePath = System.IO.Path.Combine(jalneVanPath, newPath);
-                // An existing copy is kept. Two albums whose keys give the same file name share
-                // one image.
-                if (!File.Exists(filePath))
-                {
-                    File.Copy(file.FullName, filePath);
-                }
-
-                currentAlbumImage = filePath;
-                return filePath;
-            }
             
-            return null;
+                return null;
+            }
         }
 
         /// <summary>

@@ -404,6 +404,8 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         private GridLengthAnimation m_maximizeAnimation;
         private GridLength m_defaultGridLength;
         private bool m_launchPlaylist = false;
+        private bool m_restartWorkerGUI = false;
+        private readonly object m_albumPictureLock = new object();
 
         #endregion
         #region Properties
@@ -717,10 +719,11 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     if (m_workerGUI != null && (m_worker == null || !m_worker.IsBusy))
                     {
                         // If the GUI worker is still running, it is cancelled rather than started
-                        // again. workerGUI_Completed sees the cancellation and restarts it with
+                        // again. workerGUI_Completed sees the restart flag and restarts it with
                         // the current playlist selection, so only one run is ever active.
                         if (m_workerGUI.IsBusy)
                         {
+                            m_restartWorkerGUI = true;
                             m_workerGUI.CancelAsync();
                         }
                         else
@@ -1228,8 +1231,8 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     {
                         if (m_workerGUI.CancellationPending)
                         {
-                            // Setting e.Cancel makes RunWorkerCompleted report Cancelled, which
-                            // triggers a restart.
+                            // Setting e.Cancel makes RunWorkerCompleted report Cancelled, so no
+                            // playlist is launched from a partial list.
                             e.Cancel = true;
                         }
                         else
@@ -1263,7 +1266,9 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             try
             {
-                if (m_sourceActive && e.ProgressPercentage == ZeroPercentProgress)
+                // Items of a run that a new selection replaces are dropped, since the view was
+                // cleared.
+                if (m_sourceActive && e.ProgressPercentage == ZeroPercentProgress && !m_restartWorkerGUI)
                 {
                     m_cf.AddItemToView(e.UserState as MediaData);
                 }
@@ -1287,18 +1292,20 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                 {
                     SourceWorking(this, m_complete);
                 }
-                // A cancelled run was superseded by a new selection, so the query is restarted
-                // with the current selection. The busy event was already raised above, so the
-                // cursor briefly resets before the restart sets it again.
-                if (e.Cancelled)
+                // A run superseded by a new selection is restarted with the current selection, even
+                // when it ended before seeing the cancel. A run that Uninitialize cancelled stays
+                // stopped. The busy event was already raised above, so the cursor briefly resets
+                // before the restart sets it again.
+                if (m_restartWorkerGUI)
                 {
+                    m_restartWorkerGUI = false;
                     startBackgroundWorkerGUI();
                 }
                 else if (e.Error != null)
                 {
                     CLog.writeException(e.Error.Message, StrWorkerGUICompleted, e.Error);
                 }
-                else if (m_launchPlaylist)
+                else if (m_launchPlaylist && !e.Cancelled)
                 {
                     m_launchPlaylist = false;
                     m_cf.LaunchItem(0);
@@ -1704,47 +1711,52 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             string lRet = null;
             try
             {
-                // Art is keyed by release year plus album title. Consecutive tracks from the same
-                // album reuse the last image without searching again. For example, "2004" and
-                // "Blue" give "2004Blue".
-                string id = media.getItemInfo(StrReleaseDateYear);
-                string hash = id + media.getItemInfo(StrAlbum);
-                if (m_currentAlbumHash == hash)
+                // The cache fields are shared by the workers and the watcher threads, so one thread
+                // at a time reads and sets them.
+                lock (m_albumPictureLock)
                 {
-                    lRet = m_currentAlbumImage;
-                }
-                else
-                {
-                    m_currentAlbumHash = hash;
-                    m_currentAlbumImage = null;
-                    FileInfo pictureFile = FindPicture((IWMPMedia3)media);
-
-                    if (pictureFile != null)
+                    // Art is keyed by release year plus album title. Consecutive tracks from the
+                    // same album reuse the last image without searching again. For example, "2004"
+                    // and "Blue" give "2004Blue".
+                    string id = media.getItemInfo(StrReleaseDateYear);
+                    string hash = id + media.getItemInfo(StrAlbum);
+                    if (m_currentAlbumHash == hash)
                     {
-                        string newFileName = m_currentAlbumHash + pictureFile.Extension;
-                        // Characters that are not allowed in file names become underscores. For
-                        // example, "2004A/B" with ".jpg" becomes "2004A_B.jpg".
-                        char[] invalidFileChars = { ':', '\\', '/', '*', '?', '\"', '<', '>', '|' };
-                        foreach (char c in invalidFileChars)
-                        {
-                            newFileName = newFileName.Replace(c, '_');
-                        }
-                        // Art copies are kept under the roaming application data folder, below
-                        // Evritra\SimpleTap\JalneVan.
-                        string strFileDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StrJalneVanPath;
-                        if (!Directory.Exists(strFileDir))
-                        {
-                            Directory.CreateDirectory(strFileDir);
-                        }
-                        string newFileFullName = Path.Combine(strFileDir, newFileName);
-                        // An existing copy is kept and never overwritten. Two albums that map to
-                        // the same name share one image.
-                        if (!File.Exists(newFileFullName))
-                        {
-                            File.Copy(pictureFile.FullName, newFileFullName);
-                        }
-                        m_currentAlbumImage = newFileFullName;
                         lRet = m_currentAlbumImage;
+                    }
+                    else
+                    {
+                        m_currentAlbumHash = hash;
+                        m_currentAlbumImage = null;
+                        FileInfo pictureFile = FindPicture((IWMPMedia3)media);
+
+                        if (pictureFile != null)
+                        {
+                            string newFileName = m_currentAlbumHash + pictureFile.Extension;
+                            // Characters that are not allowed in file names become underscores. For
+                            // example, "2004A/B" with ".jpg" becomes "2004A_B.jpg".
+                            char[] invalidFileChars = { ':', '\\', '/', '*', '?', '\"', '<', '>', '|' };
+                            foreach (char c in invalidFileChars)
+                            {
+                                newFileName = newFileName.Replace(c, '_');
+                            }
+                            // Art copies are kept under the roaming application data folder, below
+                            // Evritra\SimpleTap\JalneVan.
+                            string strFileDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StrJalneVanPath;
+                            if (!Directory.Exists(strFileDir))
+                            {
+                                Directory.CreateDirectory(strFileDir);
+                            }
+                            string newFileFullName = Path.Combine(strFileDir, newFileName);
+                            // An existing copy is kept and never overwritten. Two albums that map
+                            // to the same name share one image.
+                            if (!File.Exists(newFileFullName))
+                            {
+                                File.Copy(pictureFile.FullName, newFileFullName);
+                            }
+                            m_currentAlbumImage = newFileFullName;
+                            lRet = m_currentAlbumImage;
+                        }
                     }
                 }
             }

@@ -66,7 +66,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
         private static RegistryKey m_currentRegistryKey;
         /// <summary>
         /// Returns the LocalizedString value of root\keyPath, or an empty string when the key or
-        /// that value is missing. Closes root on every path that does not throw.
+        /// that value is missing. Closes root and the opened key on every path that does not throw.
         /// </summary>
         public static string GetIERegistryKey(RegistryKey root, string keyPath)
         {
@@ -86,6 +86,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                             if (CheckValueNameExists(m_currentRegistryKey.GetValueNames(), "LocalizedString"))
                             {
                                 string lnkPath = m_currentRegistryKey.GetValue("LocalizedString").ToString();
+                                regKey.Close();
                                 root.Close();
                                 return lnkPath;
                             }
@@ -93,9 +94,11 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                     }
                     else
                     {
+                        regKey.Close();
                         root.Close();
                         return string.Empty;
                     }
+                    regKey.Close();
 
                 }
                 root.Close();
