@@ -1123,9 +1123,9 @@ namespace JalneVan.SimpleTapAddOns
             {
                 foreach (string source in songSources)
                 {
-                    using (TextWriter twSalvation = new StreamWriter(source, true))
+                    using (TextWriter writer = new StreamWriter(source, true))
                     {
-                        twSalvation.WriteLine("");
+                        writer.WriteLine("");
                     }
                 }
             }
@@ -1785,13 +1785,13 @@ where ChildItem : DependencyObject
                 if (list != null && box != null)
                 {
                     TextBlock block = panel.Children[0] as TextBlock;
-                    PlaylistData pdp = list.DataContext as PlaylistData;
+                    PlaylistData data = list.DataContext as PlaylistData;
 
-                    if (block != null && pdp != null)
+                    if (block != null && data != null)
                     {
 
-                        string name = pdp.Name;
-                        WMPLib.IWMPPlaylist wmItem = pdp.Data as WMPLib.IWMPPlaylist;
+                        string name = data.Name;
+                        WMPLib.IWMPPlaylist wmItem = data.Data as WMPLib.IWMPPlaylist;
 
                         // An entry without a player playlist behind it is turned into a new one
                         // under the typed name. This only happens when full media access is
@@ -1805,7 +1805,7 @@ where ChildItem : DependencyObject
 
                                 if (checkMediaPlayerAccess())
                                 {
-                                    pdp.Data = mediaplayerclass.playlistCollection.newPlaylist(name);
+                                    data.Data = mediaplayerclass.playlistCollection.newPlaylist(name);
                                 }
                                
                             }
@@ -1817,7 +1817,7 @@ where ChildItem : DependencyObject
 
                         // The displayed name and the model name are both set from the value
                         // returned, which for a rename is the player's own playlist name.
-                        pdp.Name = block.Text = name;
+                        data.Name = block.Text = name;
 
 
                         block.Visibility = Visibility.Visible;

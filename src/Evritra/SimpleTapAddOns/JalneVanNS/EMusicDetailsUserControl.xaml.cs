@@ -39,7 +39,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             {
                 // Reads the private COM browser field of the WPF WebBrowser by reflection, because
                 // the Silent property is not exposed by the managed wrapper.
-                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField(ConstantUtility.StrAixWebbrowser, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField(ConstantUtility.StrAxIWebBrowser2, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 // The field lookup returns null if the framework has no field of that name, and
                 // then nothing is changed.
                 if (fiComWebBrowser != null)

@@ -192,7 +192,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         /// <summary>
         /// Constant string for Media Type
         /// </summary>
-        private const string StrMedaiType = "MediaType";
+        private const string StrMediaType = "MediaType";
         /// <summary>
         /// Constant string for audio
         /// </summary>
@@ -795,8 +795,8 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                                 // are listed. Anything else is taken back out of the collection,
                                 // and its cache entry is cleared.
                                 if (
-                                    wmpMedia.getItemInfo(StrMedaiType) != null &&
-                                    wmpMedia.getItemInfo(StrMedaiType).StartsWith(Straudio, StringComparison.Ordinal)
+                                    wmpMedia.getItemInfo(StrMediaType) != null &&
+                                    wmpMedia.getItemInfo(StrMediaType).StartsWith(Straudio, StringComparison.Ordinal)
                                     )
                                 {
                                     // The track number is read from the OriginalIndex attribute.
@@ -1347,7 +1347,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                             m_mediaCollection != null)
                         {
                             m_AllFilesPlaylist
-                                = m_mediaCollection.getByAttribute(StrMedaiType, StrAudio);
+                                = m_mediaCollection.getByAttribute(StrMediaType, StrAudio);
                         }
                     }
                     else
@@ -1356,7 +1356,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                         if (m_mediaCollection != null)
                         {
                             m_AllFilesPlaylist
-                                = m_mediaCollection.getByAttribute(StrMedaiType, StrAudio);
+                                = m_mediaCollection.getByAttribute(StrMediaType, StrAudio);
                         }
                     }
                     m_queryFiles = m_AllFilesPlaylist;
@@ -1499,7 +1499,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                             m_queryCurrentPlaylist = m_queryPlaylists.Item(m_queryPlaylistIndex++);
                             for (int idx = 0; !bFound && idx < m_queryCurrentPlaylist.count; idx++)
                             {
-                                if (m_queryCurrentPlaylist[idx].getItemInfo(StrMedaiType).ToUpper(CultureInfo.InvariantCulture).Contains(StrAudio.ToUpper(CultureInfo.InvariantCulture)))
+                                if (m_queryCurrentPlaylist[idx].getItemInfo(StrMediaType).ToUpper(CultureInfo.InvariantCulture).Contains(StrAudio.ToUpper(CultureInfo.InvariantCulture)))
                                 {
                                     bFound = true;
                                     lRet = true;
@@ -1560,18 +1560,18 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             // Playlists are found in the collection by title with media type "Playlist". If
             // nothing matches or the collection is missing, this line throws outside the try
             // block.
-            IWMPPlaylist dw
+            IWMPPlaylist playlist
                 = m_mediaCollection.getByAttributeAndMediaType(StrTitle, playlistName, StrPlaylist);
 
-            string[] sourceUrls = new string[dw.count];
+            string[] sourceUrls = new string[playlist.count];
 
             try
             {
                 // Each item's sourceURL is collected in list order. On a failure partway through,
                 // the remaining slots stay null.
-                for (int idx = 0; idx < dw.count; idx++)
+                for (int idx = 0; idx < playlist.count; idx++)
                 {
-                    sourceUrls[idx] = dw[idx].sourceURL;
+                    sourceUrls[idx] = playlist[idx].sourceURL;
                 }
             }
             catch (Exception ex)
@@ -2171,20 +2171,20 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         private static ListBoxItem FindOwningListBoxItem(object obj)
         {
             DependencyObject de = (DependencyObject)obj;
-            ListBoxItem de2 = de as ListBoxItem;
+            ListBoxItem listBoxItem = de as ListBoxItem;
 
             try
             {
-                while (de != null && de2 == null)
+                while (de != null && listBoxItem == null)
                 {
                     de = VisualTreeHelper.GetParent(de);
                     if (de != null)
                     {
-                        de2 = de as ListBoxItem;
+                        listBoxItem = de as ListBoxItem;
                     }
                     else
                     {
-                        de2 = null;
+                        listBoxItem = null;
                     }
                 }
             }
@@ -2192,7 +2192,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             {
                 CLog.writeException(ex.Message, ex.TargetSite.ToString(), ex);
             }
-            return de2;
+            return listBoxItem;
         }
         /// <summary>
         /// This is the same upward walk, stopping at the nearest StackPanel. A StackPanel passed in
@@ -2201,20 +2201,20 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         private static StackPanel FindOwningStackPanel(object obj)
         {
             DependencyObject de = (DependencyObject)obj;
-            StackPanel de2 = de as StackPanel;
+            StackPanel stackPanel = de as StackPanel;
 
             try
             {
-                while (de != null && de2 == null)
+                while (de != null && stackPanel == null)
                 {
                     de = VisualTreeHelper.GetParent(de);
                     if (de != null)
                     {
-                        de2 = de as StackPanel;
+                        stackPanel = de as StackPanel;
                     }
                     else
                     {
-                        de2 = null;
+                        stackPanel = null;
                     }
                 }
             }
@@ -2222,7 +2222,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             {
                 CLog.writeException(ex.Message, ex.TargetSite.ToString(), ex);
             }
-            return de2;
+            return stackPanel;
         }
         /// <summary>
         /// This is a depth-first search that returns the first descendant of the requested type. A
@@ -2523,12 +2523,12 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
 
                 // This creates a new CultureInformation instance instead of the field, but it
                 // reads the same keys.
-                CultureInformation CultureInformation = new CultureInformation();
+                CultureInformation cultureInformation = new CultureInformation();
                 if (m_isMaximized)
                 {
                     m_isMaximized = false;
                     m_isGalleryView = false;
-                    maxButtonImage1.ToolTip = CultureInformation.RetrieveCultureInfo(StrUIMaxToolTip);
+                    maxButtonImage1.ToolTip = cultureInformation.RetrieveCultureInfo(StrUIMaxToolTip);
                     // reverse animation to restore back to the original size ...
                     sourceContentColumn.BeginAnimation(ColumnDefinition.WidthProperty, m_maximizeAnimation);
                     this.CoverListView.RestoreListView();
@@ -2599,7 +2599,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                         galleryButtonImage.Source = m_GalleryAct;
                     }
 
-                    maxButtonImage1.ToolTip = CultureInformation.RetrieveCultureInfo(StrMinimizeView);
+                    maxButtonImage1.ToolTip = cultureInformation.RetrieveCultureInfo(StrMinimizeView);
                 }
             }
             catch (Exception ex)

@@ -38,7 +38,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             {
                 // Reads the private COM browser field of the WPF WebBrowser, since Silent is not
                 // exposed by the managed wrapper.
-                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField(ConstantUtility.StrAixWebbrowser, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                System.Reflection.FieldInfo fiComWebBrowser = typeof(WebBrowser).GetField(ConstantUtility.StrAxIWebBrowser2, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 // A missing field leaves script errors in their default state.
                 if (fiComWebBrowser != null)
                 {

@@ -194,10 +194,10 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                                     (from object temp in PanelList
                                      select temp
                                              ).ElementAt(1);
-                ObservableCollection<ProviderCustomList> einf = (ObservableCollection<ProviderCustomList>)managerByName;
+                ObservableCollection<ProviderCustomList> providers = (ObservableCollection<ProviderCustomList>)managerByName;
                 // If no key matches, viewModel is null and GetType throws. A null parameter, fewer
                 // than two parts, or a missing method also throw. Every case is only logged below.
-                var viewModel =  (from ProviderCustomList temp in einf
+                var viewModel =  (from ProviderCustomList temp in providers
                                  where temp.Key.ToString() == arguments[1].ToString()
                                  select temp.Value).FirstOrDefault();
 

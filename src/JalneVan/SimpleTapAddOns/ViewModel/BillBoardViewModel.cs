@@ -14,11 +14,11 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
 
 		public BillBoardViewModel() { }
 
-		public BillBoardViewModel(AggregateTileBaseViewModel AggregateTileViewModel)
+		public BillBoardViewModel(AggregateTileBaseViewModel aggregateTileViewModel)
 		{
 			try
 			{
-				m_AggregateTileViewModel = AggregateTileViewModel;
+				m_AggregateTileViewModel = aggregateTileViewModel;
 			}
 			catch (Exception exception)
 			{
@@ -26,7 +26,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
 			}
 		}
 
-		public AggregateTileBaseViewModel AggregatetileviewModel
+		public AggregateTileBaseViewModel AggregateTileViewModel
 		{
 			get
 			{

@@ -60,8 +60,8 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                     PanelList.Add(null);
                 }
 
-                CultureInformation cultureInforamtion = new CultureInformation();
-                XmlNodeList Node = cultureInforamtion.RetrieveViewModelInfo();
+                CultureInformation cultureInformation = new CultureInformation();
+                XmlNodeList Node = cultureInformation.RetrieveViewModelInfo();
 
                 string strVM = string.Empty;
                 // The list is built once per process. Later calls, from any instance, find it
@@ -260,13 +260,13 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                                 {
                                     ((BillBoardViewModel)_BillBoardVM).BackGroundColor = m_brushActive;
                                     ((BillBoardViewModel)_BillBoardVM).SecondVisiblity = Visibility.Visible;
-                                    ((BillBoardViewModel)_BillBoardVM).AggregatetileviewModel.SecondVisiblity = Visibility.Visible;
+                                    ((BillBoardViewModel)_BillBoardVM).AggregateTileViewModel.SecondVisiblity = Visibility.Visible;
                                 }
                                 if (_MTVVM != null)
                                 {
                                     ((MTVViewModel)_MTVVM).BackGroundColor = m_brushInActive;
                                     ((MTVViewModel)_MTVVM).ThirdVisiblity = Visibility.Hidden;
-                                    ((MTVViewModel)_MTVVM).AggregatetileviewModel.ThirdVisiblity = Visibility.Hidden;
+                                    ((MTVViewModel)_MTVVM).AggregateTileViewModel.ThirdVisiblity = Visibility.Hidden;
                                 }
                                 break;
                             case "MTVViewModel":
@@ -274,12 +274,12 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                                 {
                                     ((BillBoardViewModel)_BillBoardVM).BackGroundColor = m_brushInActive;
                                     ((BillBoardViewModel)_BillBoardVM).SecondVisiblity = Visibility.Hidden;
-                                    ((BillBoardViewModel)_BillBoardVM).AggregatetileviewModel.SecondVisiblity = Visibility.Hidden;
+                                    ((BillBoardViewModel)_BillBoardVM).AggregateTileViewModel.SecondVisiblity = Visibility.Hidden;
                                 }
                                 if (_MTVVM != null)
                                 {
                                     ((MTVViewModel)_MTVVM).ThirdVisiblity = Visibility.Visible;
-                                    ((MTVViewModel)_MTVVM).AggregatetileviewModel.ThirdVisiblity = Visibility.Visible;
+                                    ((MTVViewModel)_MTVVM).AggregateTileViewModel.ThirdVisiblity = Visibility.Visible;
                                     ((MTVViewModel)_MTVVM).BackGroundColor = m_brushActive;
                                 }
                                 break;
@@ -358,9 +358,9 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                     ((MTVViewModel)MTVVM).BackGroundColor = m_brushInActive;
 
                     ((BillBoardViewModel)BillBoardVM).SecondVisiblity = Visibility.Hidden;
-                    ((BillBoardViewModel)BillBoardVM).AggregatetileviewModel.SecondVisiblity = Visibility.Hidden;
+                    ((BillBoardViewModel)BillBoardVM).AggregateTileViewModel.SecondVisiblity = Visibility.Hidden;
                     ((MTVViewModel)MTVVM).ThirdVisiblity = Visibility.Hidden;
-                    ((MTVViewModel)MTVVM).AggregatetileviewModel.ThirdVisiblity = Visibility.Hidden;
+                    ((MTVViewModel)MTVVM).AggregateTileViewModel.ThirdVisiblity = Visibility.Hidden;
                     BillBoardVM = null;
                     JalneVanVM_ = null;
                     MTVVM = null;

@@ -21,7 +21,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
         #region "constructors"
 
         /// <summary>
-        /// This leaves the aggregate tile view model null, so AggregatetileviewModel must be set
+        /// This leaves the aggregate tile view model null, so AggregateTileViewModel must be set
         /// before InitialiseRightSideView. Otherwise the panel assignment throws after
         /// SetVisibility has already run.
         /// </summary>
@@ -32,12 +32,12 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
         /// <summary>
         /// Making aggregate tilve view model available to selected tile
         /// </summary>
-        /// <param name="AggregateTileViewModel"></param>
-        public MTVViewModel(AggregateTileBaseViewModel AggregateTileViewModel)
+        /// <param name="aggregateTileViewModel"></param>
+        public MTVViewModel(AggregateTileBaseViewModel aggregateTileViewModel)
         {
             try
             {
-                m_AggregateTileViewModel = AggregateTileViewModel;
+                m_AggregateTileViewModel = aggregateTileViewModel;
             }
             catch (Exception ex)
             {
@@ -49,7 +49,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
 
         #region "Properties"
 
-        public AggregateTileBaseViewModel AggregatetileviewModel
+        public AggregateTileBaseViewModel AggregateTileViewModel
         {
             get { return this.m_AggregateTileViewModel; }
             set { this.m_AggregateTileViewModel = value; }
@@ -79,18 +79,18 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
             try
             {
                 //Getting Providers from Tile viewModel
-                JalneVanViewModel lmvViewModel = (from temp in AggregateTileBaseViewModel.TempProvidersList
+                JalneVanViewModel jalneVanViewModel = (from temp in AggregateTileBaseViewModel.TempProvidersList
                                                      where temp.Key == "JalneVanViewModel"
                                                      select temp.Value).FirstOrDefault() as JalneVanViewModel;
 
                 //passing a key to check if it was requested for Music / MTV
-                lmvViewModel.SetVisibility("MTVViewModel");
+                jalneVanViewModel.SetVisibility("MTVViewModel");
 
                 //Instantiating Content view model
-                MTVContentViewModel ctvContentViewmodel = new MTVContentViewModel();
+                MTVContentViewModel contentViewModel = new MTVContentViewModel();
                 // Assigning Content View Model for Right Content Pannel
-                this.m_AggregateTileViewModel.PanelList[Convert.ToInt16(AggregateTileBaseViewModel.PanelPosition.Right)] = ctvContentViewmodel;
-                lmvViewModel = null;
+                this.m_AggregateTileViewModel.PanelList[Convert.ToInt16(AggregateTileBaseViewModel.PanelPosition.Right)] = contentViewModel;
+                jalneVanViewModel = null;
             }
             catch (Exception e)
             {

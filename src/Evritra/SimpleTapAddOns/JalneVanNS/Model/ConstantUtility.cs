@@ -61,9 +61,9 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.Model
         public const string StrSilent = "Silent";
 
         /// <summary>
-        /// Value of aix webbrowser string is "_axIWebBrowser2".
+        /// Value of the WebBrowser's COM browser field name is "_axIWebBrowser2".
         /// </summary>
-        public const string StrAixWebbrowser = "_axIWebBrowser2";
+        public const string StrAxIWebBrowser2 = "_axIWebBrowser2";
 
         /// <summary>
         /// Value of string emusic is "emusic".

@@ -354,12 +354,12 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                 // slots, or another type there, throws, and the exception is logged.
                 if (PanelList.ElementAt(1) != null)
                 {
-                    ObservableCollection<ProviderCustomList> m_activeProviders = (ObservableCollection<ProviderCustomList>)PanelList.ElementAt(1);
+                    ObservableCollection<ProviderCustomList> activeProviders = (ObservableCollection<ProviderCustomList>)PanelList.ElementAt(1);
 
                     AggregateTileBaseViewModel viewmodel = null;
-                    if (m_activeProviders != null)
+                    if (activeProviders != null)
                     {
-                        foreach (ProviderCustomList listitem in m_activeProviders)
+                        foreach (ProviderCustomList listitem in activeProviders)
                         {
                             // A parameter without a comma makes index 1 out of range. That
                             // exception is caught and logged.
@@ -383,7 +383,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                     }
 
                     viewmodel = null;
-                    m_activeProviders = null;
+                    activeProviders = null;
                 }
             }
             catch (ArgumentNullException argumentNULLException)

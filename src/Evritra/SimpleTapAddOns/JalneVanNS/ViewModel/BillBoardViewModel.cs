@@ -27,15 +27,15 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         /// <summary>
         /// Initializes a new instance of the BillBoardViewModel class
         /// </summary>
-        /// <param name="AggregateTileViewModel">Input AggregateTileViewModel</param>
-        public BillBoardViewModel(AggregateTileBaseViewModel AggregateTileViewModel)
+        /// <param name="aggregateTileViewModel">Input AggregateTileViewModel</param>
+        public BillBoardViewModel(AggregateTileBaseViewModel aggregateTileViewModel)
         {
             try
             {
                 // This is the view model whose PanelList receives the content view.
                 // InitialiseRightSideView needs it set, either here or through
-                // AggregatetileviewModel.
-                this.m_AggregateTileViewModel = AggregateTileViewModel;
+                // AggregateTileViewModel.
+                this.m_AggregateTileViewModel = aggregateTileViewModel;
             }
             catch (Exception exException)
             {
@@ -46,7 +46,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         /// <summary>
         /// Gets or sets AggregateTileViewModel 
         /// </summary>
-        public AggregateTileBaseViewModel AggregatetileviewModel
+        public AggregateTileBaseViewModel AggregateTileViewModel
         {
             get
             {
@@ -77,15 +77,15 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
             {
                 // Finds the JalneVanViewModel entry in the shared providers list. If there is no
                 // entry, this gives null, the next line throws, and the exception is logged.
-                JalneVanViewModel m_JalneVanViewModel = (JalneVanViewModel)AggregateTileBaseViewModel.TempProvidersList.Where(temp => temp.Key == AggregateTileBaseViewModel.JalneVanViewModel).Select(temp => temp.Value).FirstOrDefault();
+                JalneVanViewModel jalneVanViewModel = (JalneVanViewModel)AggregateTileBaseViewModel.TempProvidersList.Where(temp => temp.Key == AggregateTileBaseViewModel.JalneVanViewModel).Select(temp => temp.Value).FirstOrDefault();
                 // Marks the chart provider as active before the right panel content is replaced.
-                m_JalneVanViewModel.SetVisibility(AggregateTileBaseViewModel.BillBoardViewModel);
+                jalneVanViewModel.SetVisibility(AggregateTileBaseViewModel.BillBoardViewModel);
                 // The content view reads its own URL from the tile data, so it needs no arguments.
-                BillBoardContentViewModel m_contentviewModel = new BillBoardContentViewModel();
+                BillBoardContentViewModel contentViewModel = new BillBoardContentViewModel();
                 // Slot 0 must already exist, or the index setter throws and the exception is
                 // logged. The list is static, so every view model sees the new content.
-                m_AggregateTileViewModel.PanelList[Convert.ToInt16(PanelPosition.Right)] = m_contentviewModel;
-                m_JalneVanViewModel = null;
+                m_AggregateTileViewModel.PanelList[Convert.ToInt16(PanelPosition.Right)] = contentViewModel;
+                jalneVanViewModel = null;
             }
             catch (Exception exException)
             {

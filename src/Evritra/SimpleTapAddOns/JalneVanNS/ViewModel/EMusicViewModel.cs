@@ -69,15 +69,15 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
             {
                 // Finds the JalneVanViewModel entry in the shared providers list. If there is no
                 // entry, this gives null, the next line throws, and the exception is logged.
-                JalneVanViewModel m_JalneVanViewModel = (JalneVanViewModel)AggregateTileBaseViewModel.TempProvidersList.Where(temp => temp.Key == AggregateTileBaseViewModel.JalneVanViewModel).Select(temp => temp.Value).FirstOrDefault();
+                JalneVanViewModel jalneVanViewModel = (JalneVanViewModel)AggregateTileBaseViewModel.TempProvidersList.Where(temp => temp.Key == AggregateTileBaseViewModel.JalneVanViewModel).Select(temp => temp.Value).FirstOrDefault();
                 // Marks the music store provider as active before the right panel content is
                 // replaced.
-                m_JalneVanViewModel.SetVisibility(AggregateTileBaseViewModel.EMusicViewModel);
-                EMusicContentViewModel m_contentviewModel = new EMusicContentViewModel();
+                jalneVanViewModel.SetVisibility(AggregateTileBaseViewModel.EMusicViewModel);
+                EMusicContentViewModel contentViewModel = new EMusicContentViewModel();
                 // PanelPosition.Right converts to 0. Slot 0 must already exist or the index setter
                 // throws. The shared list lets every view model see the new content.
-                m_AggregateTileViewModel.PanelList[Convert.ToInt16(PanelPosition.Right, System.Globalization.CultureInfo.InvariantCulture)] = m_contentviewModel;
-                m_JalneVanViewModel = null;
+                m_AggregateTileViewModel.PanelList[Convert.ToInt16(PanelPosition.Right, System.Globalization.CultureInfo.InvariantCulture)] = contentViewModel;
+                jalneVanViewModel = null;
             }
             catch (Exception exException)
             {

@@ -311,7 +311,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                             {
                                 objBillBoardViewModel.BackGroundColor = m_brushActive;
                                 objBillBoardViewModel.SecondVisiblity = Visibility.Visible;
-                                objBillBoardViewModel.AggregatetileviewModel.SecondVisiblity = Visibility.Visible;
+                                objBillBoardViewModel.AggregateTileViewModel.SecondVisiblity = Visibility.Visible;
 
                             }
 
@@ -319,7 +319,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                             {
                                 objMTVViewModel.BackGroundColor = m_brushInActive;
                                 objMTVViewModel.ThirdVisiblity = Visibility.Hidden;
-                                objMTVViewModel.AggregatetileviewModel.ThirdVisiblity = Visibility.Hidden;
+                                objMTVViewModel.AggregateTileViewModel.ThirdVisiblity = Visibility.Hidden;
                             }
 
                             break;
@@ -330,14 +330,14 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
 
                                 objBillBoardViewModel.BackGroundColor = m_brushInActive;
                                 objBillBoardViewModel.SecondVisiblity = Visibility.Hidden;
-                                objBillBoardViewModel.AggregatetileviewModel.SecondVisiblity = Visibility.Hidden;
+                                objBillBoardViewModel.AggregateTileViewModel.SecondVisiblity = Visibility.Hidden;
 
                             }
 
                             if (objMTVViewModel != null)
                             {
                                 objMTVViewModel.ThirdVisiblity = Visibility.Visible;
-                                objMTVViewModel.AggregatetileviewModel.ThirdVisiblity = Visibility.Visible;
+                                objMTVViewModel.AggregateTileViewModel.ThirdVisiblity = Visibility.Visible;
                                 objMTVViewModel.BackGroundColor = m_brushActive;
                             }
 
@@ -431,7 +431,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                     if (objMTVViewModel != null)
                     {
                         objMTVViewModel.ThirdVisiblity = Visibility.Hidden;
-                        objMTVViewModel.AggregatetileviewModel.ThirdVisiblity = Visibility.Hidden;
+                        objMTVViewModel.AggregateTileViewModel.ThirdVisiblity = Visibility.Hidden;
 
                         objMTVViewModel.BackGroundColor = m_brushInActive;
                     }
@@ -441,7 +441,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                         objBillBoardViewModel.BackGroundColor = m_brushInActive;
 
                         objBillBoardViewModel.SecondVisiblity = Visibility.Hidden;
-                        objBillBoardViewModel.AggregatetileviewModel.SecondVisiblity = Visibility.Hidden;
+                        objBillBoardViewModel.AggregateTileViewModel.SecondVisiblity = Visibility.Hidden;
 
                     }
 
@@ -471,12 +471,12 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
             AggregateTileBaseViewModel objAggregateTileObject = null;
             try
             {
-                foreach (ProviderCustomList ProvidersList in ProvidersList)
+                foreach (ProviderCustomList provider in ProvidersList)
                 {
 
-                    if (ProvidersList.Key == viewModelName)
+                    if (provider.Key == viewModelName)
                     {
-                        objAggregateTileObject = ProvidersList.Value;
+                        objAggregateTileObject = provider.Value;
                         break;
                     }
 

@@ -28,13 +28,13 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         /// <summary>
         /// Constructor which initializes the instance of aggregate tile viewmodel
         /// </summary>
-        /// <param name="AggregateTileViewModel"></param>
-        public MTVViewModel(AggregateTileBaseViewModel AggregateTileViewModel)
+        /// <param name="aggregateTileViewModel"></param>
+        public MTVViewModel(AggregateTileBaseViewModel aggregateTileViewModel)
         {
             // The catch only logs, so construction never fails here.
             try
             {
-                m_AggregateTileViewModel = AggregateTileViewModel;
+                m_AggregateTileViewModel = aggregateTileViewModel;
             }
             catch (Exception ex)
             {
@@ -48,7 +48,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         /// <summary>
         /// Property AggregateTileViewModel
         /// </summary>
-        public AggregateTileBaseViewModel AggregatetileviewModel
+        public AggregateTileBaseViewModel AggregateTileViewModel
         {
             get
             {
