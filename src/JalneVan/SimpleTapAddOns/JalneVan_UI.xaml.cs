@@ -1326,7 +1326,7 @@ namespace JalneVan.SimpleTapAddOns
                 return null;
             }
 
-            return FindPictureURL(pictureSource[1].Insert(dotPosition, "*"), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache).ToString());
+            return FindPictureURL(pictureSource[1].Insert(dotPosition, "*"), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache));
 
         }
 

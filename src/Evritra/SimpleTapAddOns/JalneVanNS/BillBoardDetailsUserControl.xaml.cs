@@ -94,7 +94,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     foreach (string filter in objCookieFilter)
                     {
                         // The match is a case-sensitive substring test on the full path.
-                        if (file.Contains(filter.ToString()))
+                        if (file.Contains(filter))
                         {
                             System.IO.File.Delete(file);
                             break;

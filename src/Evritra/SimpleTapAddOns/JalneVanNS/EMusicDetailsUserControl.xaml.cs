@@ -129,7 +129,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     {
                         // Contains is case sensitive, so a path holding the name in another letter
                         // case is kept.
-                        if (strFile.Contains(strdelete.ToString()))
+                        if (strFile.Contains(strdelete))
                         {
                             System.IO.File.Delete(strFile);
                             // Stops checking further strings once the file is gone, so no second

@@ -88,10 +88,8 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             try
             {
-                TileInfoCollection = new System.Collections.Specialized.StringDictionary();
-                // This replaces the dictionary created on the line above, so TileInfoCollection
-                // refers to the host's string table. Keys such as MediaPlayerDirectoryPath are
-                // read from it later.
+                // TileInfoCollection refers to the host's string table. Keys such as
+                // MediaPlayerDirectoryPath are read from it later.
                 TileInfoCollection = stringTable;
                 m_host = host;
                 m_host.MainWindowShown += OnMainWindowShown;
@@ -99,7 +97,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             }
             catch (Exception exp)
             {
-                CLog.writeException(exp.Message.ToString(), exp.TargetSite.ToString(), exp);
+                CLog.writeException(exp.Message, exp.TargetSite.ToString(), exp);
             }
             // Returns true even when hooking the host events threw; the failure is only logged.
             return true;
@@ -203,7 +201,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
             }
             catch (Exception exp)
             {
-                CLog.writeException(exp.Message.ToString(), exp.TargetSite.ToString(), exp);
+                CLog.writeException(exp.Message, exp.TargetSite.ToString(), exp);
             }
             // If construction throws, this returns whatever m_JalneVan already held, which may be
             // null or a previous instance.
@@ -219,8 +217,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             get
             {
-                Container c = Container.Auto;
-                return c;
+                return Container.Auto;
             }
         }
 
@@ -232,8 +229,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             get
             {
-                Position p = Position.Auto;
-                return p;
+                return Position.Auto;
             }
         }
 
@@ -245,8 +241,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             get
             {
-                System.Windows.Media.Brush fill = null;
-                return fill;
+                return null;
             }
         }
 
@@ -258,8 +253,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             get
             {
-                System.Windows.Media.Brush stroke = null;
-                return stroke;
+                return null;
             }
         }
 

@@ -598,7 +598,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                 // The player COM object and its collection back every library query. If the
                 // collection cast fails, m_mediaCollection stays null and the later calls that use
                 // it throw, and those exceptions are logged.
-                m_mediaplayerclass = new WMPLib.WindowsMediaPlayer() as WMPLib.WindowsMediaPlayer;
+                m_mediaplayerclass = new WMPLib.WindowsMediaPlayer();
                 if (m_mediaplayerclass != null)
                 {
                     m_mediaCollection = m_mediaplayerclass.mediaCollection as WMPLib.IWMPMediaCollection2;
@@ -1091,15 +1091,11 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
 
                     if (m_watcherFiles.Count > 0)
                     {
-                        string key = null;
                         ArrayList keys = new ArrayList(m_watcherFiles.Keys);
-                        key = keys[0] as string;
+                        string key = keys[0] as string;
 
                         if (key != null)
                         {
-
-                            string id = null;
-
                             FileInfo fileInfo = new FileInfo(key);
                             if (fileInfo != null)
                             {
@@ -1111,16 +1107,10 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                             }
 
                             m_watcherFiles[key] = null;
-                            id = key;
-
-                            if (id != null)
-                            {
-                                // The entry is removed once it has been handled, so the table only
-                                // holds paths that are still waiting.
-                                m_watcherFiles.Remove(id);
-                            }
+                            // The entry is removed once it has been handled, so the table only
+                            // holds paths that are still waiting.
+                            m_watcherFiles.Remove(key);
                         }
-                        keys = null;
                     }
                 }
             }
@@ -1665,7 +1655,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                 {
                     // Reading this property can copy album art to disk, so reading it is not free
                     // of side effects.
-                    lRet = SaveAlbumPicture((IWMPMedia)m_queryCurrentFile);
+                    lRet = SaveAlbumPicture(m_queryCurrentFile);
                 }
                 return lRet;
             }
@@ -1804,7 +1794,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                             // A star is inserted before the extension so that cached variants also
                             // match. For example, "cover.jpg" becomes the pattern "cover*.jpg".
                             result = FindPictureURL(parts[1].Insert(pos, Star),
-                                Environment.GetFolderPath(Environment.SpecialFolder.InternetCache).ToString());
+                                Environment.GetFolderPath(Environment.SpecialFolder.InternetCache));
                         }
                     }
                 }
@@ -1917,7 +1907,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
         {
             try
             {
-                ListBoxItem myListBoxItem = ItemsControl.ContainerFromElement((ListBox)listboxPlaylist, e.OriginalSource as DependencyObject) as ListBoxItem;
+                ListBoxItem myListBoxItem = ItemsControl.ContainerFromElement(listboxPlaylist, e.OriginalSource as DependencyObject) as ListBoxItem;
                 if (myListBoxItem != null)
                 {
                     m_cf.ClearSearch();

@@ -123,7 +123,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     {
                         // The match is case sensitive and applies to the whole path, folder names
                         // included.
-                        if (strFile.Contains(strdelete.ToString()))
+                        if (strFile.Contains(strdelete))
                         {
                             System.IO.File.Delete(strFile);
                             // No further strings are checked once the file is deleted.

@@ -123,7 +123,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS
                     foreach (string strdelete in strdel)
                     {
                         // The match is case sensitive and applies to the whole path.
-                        if (strFile.Contains(strdelete.ToString()))
+                        if (strFile.Contains(strdelete))
                         {
                             System.IO.File.Delete(strFile);
                             // No further strings are checked once the file is deleted.

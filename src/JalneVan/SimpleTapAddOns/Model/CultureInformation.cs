@@ -42,7 +42,7 @@ namespace JalneVan.SimpleTapAddOns.Model
 			// The data file sits in a folder named after the assembly beside the assembly's
 			// folder: C:\A\B\Music.dll gives C:\A\Music\ListViewModelMusic.dat. Load is outside
 			// the try, so a missing or malformed file throws to the caller.
-			xdoc.Load(Path.GetDirectoryName(System.IO.Directory.GetParent(new Uri(clr.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath).FullName) + "\\" + clr.Assembly.GetExecutingAssembly().FullName.ToString().Split(',')[0] + "\\ListViewModelMusic.dat");
+			xdoc.Load(Path.GetDirectoryName(System.IO.Directory.GetParent(new Uri(clr.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath).FullName) + "\\" + clr.Assembly.GetExecutingAssembly().FullName.Split(',')[0] + "\\ListViewModelMusic.dat");
 			try
 			{
 				string nodeString = "/ViewModels/ViewModel";

@@ -184,8 +184,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
         {
             try
             {
-                object[] arguments = new object[1];
-                arguments = parameter.ToString().Split(new char[] { ',' });
+                string[] arguments = parameter.ToString().Split(new char[] { ',' });
                 
                 // The second entry of PanelList must be an
                 // ObservableCollection<ProviderCustomList>. Otherwise ElementAt or the cast
@@ -198,13 +197,13 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                 // If no key matches, viewModel is null and GetType throws. A null parameter, fewer
                 // than two parts, or a missing method also throw. Every case is only logged below.
                 var viewModel =  (from ProviderCustomList temp in providers
-                                 where temp.Key.ToString() == arguments[1].ToString()
+                                 where temp.Key == arguments[1]
                                  select temp.Value).FirstOrDefault();
 
                 Type type = viewModel.GetType();
 
                 // Invoke passes no arguments, so the target method must take none.
-                type.GetMethod(arguments[0].ToString()).Invoke(viewModel, null);
+                type.GetMethod(arguments[0]).Invoke(viewModel, null);
                 type = null;
                 viewModel = null;
                 managerByName = null;

@@ -31,7 +31,7 @@ namespace JalneVan.SimpleTapAddOns.ViewModel
                     string[] s = sIE.Split(',');
                     // Keeps the text before the first comma and removes every "@": "@a.dll,-12"
                     // yields "a.dll".
-                    return s[0].Replace("@", "").ToString();
+                    return s[0].Replace("@", "");
                 }
                 else
                 {

@@ -69,13 +69,12 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.Model
             // Example: code base C:\App\AddIns\Lib\X.dll gives parent C:\App\AddIns\Lib, then
             // C:\App\AddIns, so the file is C:\App\AddIns\X\ListViewModelMusic.dat. A missing or
             // malformed file throws to the caller because this line is outside the try.
-            xmldoc.Load(Path.GetDirectoryName(Directory.GetParent(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath).FullName) + "\\" + Assembly.GetExecutingAssembly().FullName.ToString().Split(',')[0] + ListviewModelMusicDat);
+            xmldoc.Load(Path.GetDirectoryName(Directory.GetParent(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath).FullName) + "\\" + Assembly.GetExecutingAssembly().FullName.Split(',')[0] + ListviewModelMusicDat);
 
             try
             {
-                string xpathExpression = PathExpression;
                 // Selects every ViewModel element directly under the root ViewModels element.
-                m_nodesList = xmldoc.SelectNodes(xpathExpression);
+                m_nodesList = xmldoc.SelectNodes(PathExpression);
             }
             catch (Exception exException)
             {

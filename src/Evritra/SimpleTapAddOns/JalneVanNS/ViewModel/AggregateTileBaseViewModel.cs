@@ -344,11 +344,10 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
         {
             try
             {
-                object[] parameterList = new object[1];
                 // The expected format is "MethodName,ProviderKey". For example,
                 // "InitialiseRightSideView,BillBoardViewModel" gives the method name at index 0
                 // and the key at index 1.
-                parameterList = parameter.ToString().Split(',');
+                string[] parameterList = parameter.ToString().Split(',');
 
                 // Slot 1 must hold an ObservableCollection of ProviderCustomList. Fewer than two
                 // slots, or another type there, throws, and the exception is logged.
@@ -363,7 +362,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                         {
                             // A parameter without a comma makes index 1 out of range. That
                             // exception is caught and logged.
-                            if (listitem.Key == parameterList[1].ToString())
+                            if (listitem.Key == parameterList[1])
                             {
                                 viewmodel = listitem.Value;
                                 break;
@@ -378,7 +377,7 @@ namespace Evritra.SimpleTapAddOns.JalneVanNS.ViewModel
                             // no arguments. A missing name gives null and throws when invoked.
                             // Errors inside the method arrive wrapped in
                             // TargetInvocationException.
-                            myType.GetMethod(parameterList[0].ToString()).Invoke(viewmodel, null);
+                            myType.GetMethod(parameterList[0]).Invoke(viewmodel, null);
                         }
                     }
 
